@@ -36,8 +36,7 @@ public class CloudController : SingletonMonoBehaviour<CloudController> {
 	// Update is called once per frame
 	void Update () {
 		
-		// The last height is never checked, so the level stops at Length-1.
-		if (currentInterval >= CloudIntervalHeights.Length-1) {
+		if (currentInterval >= CloudIntervalHeights.Length) {
 			return;
 		}		
 		

@@ -13,5 +13,10 @@ public class ConfigLoaderTest : MonoBehaviour
 	
 	void Start()
 	{
+		LocalConfig localConfig = ConfigParser.ParseLocalConfig(localConfigFile);
+		Debug.Log("Local config: " + localConfig.applicationName + ", remote config at " + localConfig.remoteConfigUrl);
+		
+		foreach(MediaElement me in ConfigParser.ParseRemoteConfig(localConfig, configFile).mediaElements)
+			Debug.Log("Media element: " + me.id + ", link " + me.link);
 	}
 }

@@ -59,10 +59,16 @@ public class SocialMediaUIController : SingletonMonoBehaviour<SocialMediaUIContr
 	
 	public void OnClick_HippoPopup()
 	{
+		// Test for remote loaded config success.
+		if(configLoader.RemoteConfig == null || configLoader.RemoteConfig.GetMediaElement(hippoPopupId) == null)
+			return;
+		
+		DisplayHippoPopup(true);
 	}
 	
 	public void OnClick_CloseHippoPopup()
 	{
+		DisplayHippoPopup(false);
 	}	
 	
 	public void OnClick_Facebook()
@@ -90,6 +96,7 @@ public class SocialMediaUIController : SingletonMonoBehaviour<SocialMediaUIContr
 	
 	public void OnClick_TwitterPost()
 	{
+		Application.OpenURL("https://twitter.com/intent/tweet?text=" + WWW.EscapeURL(SocialMessage) + "&url=" + WWW.EscapeURL(twitterLink));
 	}
 
 	

@@ -57,7 +57,7 @@ namespace CalteNo
 
 		public static RemoteConfig ParseRemoteConfig(LocalConfig localConfig, TextAsset remoteConfigTextAsset)
 		{
-			return null;
+			return ParseRemoteConfig(localConfig, remoteConfigTextAsset.text);
 		}
 
 		public static RemoteConfig ParseRemoteConfig(LocalConfig localConfig, string remoteConfigText)
