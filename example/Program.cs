@@ -39,7 +39,7 @@ public static class Program
 			return;
 		}
 		MonoBehaviour handler = Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
-			.FirstOrDefault(b => b.enabled && b.GetType().GetMethod(name) != null);
+			.FirstOrDefault(b => b.enabled && b.GetType().GetMethods().Any(m => m.Name == name));
 		if (handler) handler.SendMessage(name);
 		else Console.WriteLine("nothing active handles " + name);
 	}

@@ -50,9 +50,10 @@ public class ClimbTests : GameTest
 		Assert.Equal(Monkey.BananasToCreateOnHit, FindAll<Rigidbody>().Count(b => b.name == "DroppedBanana"));
 		Assert.NotNull(Camera.main.GetComponent<iTween>());
 		int spawns = Spawns();
-		Host.Run(0.5f);
+		Host.Run(5);
+		Assert.True(Monkey.Falling);
 		Assert.Equal(spawns, Spawns());
-		Host.Run(10);
+		Host.Run(5);
 		Assert.True(FindAll<Stuff>().Length < Spawns());
 		Assert.All(FindAll<Stuff>(), s => Assert.True(s.transform.position.y >= -5));
 	}
