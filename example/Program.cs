@@ -34,8 +34,9 @@ public static class Program
 	/// <summary>What an NGUI click does: flips a toggle of that name, else calls that handler.</summary>
 	static void Click(string name) {
 		GameObject target = GameObject.Find(name);
-		if (target && target.GetComponent<UIToggle>()) {
-			target.GetComponent<UIToggle>().value = !target.GetComponent<UIToggle>().value;
+		UIToggle toggle = target ? target.GetComponent<UIToggle>() : null;
+		if (toggle) {
+			toggle.value = !toggle.value;
 			return;
 		}
 		MonoBehaviour handler = Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
