@@ -50,7 +50,7 @@ public static class Program
 		foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel)))
 			status += " " + label.name + "=" + label.text;
 		MonkeyController monkey = (MonkeyController)Object.FindObjectOfType(typeof(MonkeyController));
-		if (monkey) {
+		if (monkey && Time.timeSinceLevelLoad > 0) {
 			status += string.Format(" height={0:F2} velocity={1:F2} side={2}", monkey.CurrentHeight, monkey.Velocity, monkey.GetComponentInChildren<Flipper>().CurrentSide);
 			status += string.Format(" camera=(y {0:F2}, size {1:F2})", Camera.main.transform.position.y, Camera.main.orthographicSize);
 			status += string.Format(" background={0:F2}", ((HeightFadeIn)Object.FindObjectOfType(typeof(HeightFadeIn))).GetComponentInChildren<SpriteRenderer>().color.a);

@@ -57,8 +57,7 @@ public class MusicController : SingletonMonoBehaviour<MusicController> {
 		audio.loop = false;
 		audio.Play();
 		
-		// Switches to the looping track once the intro ends; a fall before then is overridden when
-		// the timer fires.
+		// Switches to the looping track once the intro ends; a fall or death before then cancels it.
 		Invoke("PlayClimbingMusic",IntroMusic.length);
 	}
 	
@@ -70,12 +69,14 @@ public class MusicController : SingletonMonoBehaviour<MusicController> {
 	}
 	
 	public void PlayFallingMusic() {
+		CancelInvoke("PlayClimbingMusic");
 		audio.clip = FallingMusic;
 		audio.loop = true;
 		audio.Play();
 	}
 	
 	public void PlayDeadMusic() {
+		CancelInvoke("PlayClimbingMusic");
 		audio.clip = DeadMusic;
 		audio.loop = false;
 		audio.Play();

@@ -19,12 +19,12 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour {
         //will work due to this.
 
         var objects = FindObjectsOfType(typeof(T)) as T[];
-        if (objects.Length > 1) {
+        if (objects.Length > 1 && !ReferenceEquals(objects[0], this)) {
             Debug.LogWarning("Only one singleton object allowed. Self-destructing " + this.name);
             // Extra copies remove themselves; the first copy stays.
             Destroy(this.gameObject);
         } else {
-            FindInstance();
+            SingletonMonoBehaviour<T>.instance = objects[0];
         }
     }
 

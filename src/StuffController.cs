@@ -20,6 +20,7 @@ public class StuffController : SingletonMonoBehaviour<StuffController>
 	//Accessors 
 	private float currentRate;
 	private float lastSpawnTime;
+	private float currentVariation;
 	
 	//Componenets	
 	private MonkeyController monkeyController;		
@@ -41,11 +42,12 @@ public class StuffController : SingletonMonoBehaviour<StuffController>
 		// Nothing spawns while falling. With rate 2 and Variation 0.2 the wait lies between 1.6
 		// and 2.4 seconds.
 		if( !monkeyController.Falling && 
-			Time.time - lastSpawnTime > currentRate * ( 1 - Random.Range(-Variation, Variation)))
+			Time.time - lastSpawnTime > currentRate * ( 1 - currentVariation))
 		{
 			Debug.Log("Spawn new thing");
 			SpawnSomething();
 			lastSpawnTime = Time.time;
+			currentVariation = Random.Range(-Variation, Variation);
 		}
 	}
 	

@@ -66,11 +66,13 @@ public class UIController : SingletonMonoBehaviour<UIController>
 	public void OnRetry()
 	{
 		GA.API.Design.NewEvent("OnClick_Retry");
+		SetPause(false);
 		Application.LoadLevel(Application.loadedLevel);	
 	}
 	
 	public void OnGotoMainMenu()
 	{
+		SetPause(false);
 		Application.LoadLevel(0);	
 	}
 	

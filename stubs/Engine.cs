@@ -117,6 +117,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending { owner = this, name = methodName, time = Time.time + time }); }
+		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(p => p.owner == this && p.name == methodName); }
 	}
 
 	/// <summary>World position = parent's world position + parent's world scale × local position;

@@ -129,15 +129,18 @@ public class ClimbTests : GameTest
 	public void RetryRestartsTheClimbAndTheMenuThenShowsTheBest() {
 		Climb();
 		RunUntil(() => Monkey.CurrentHeight > 10.1f);
-		Host.Run(Host.FrameTime);
+		Host.Press(KeyCode.P);
 		int eaten = Monkey.BananasCollected;
 		Find<UIController>().OnRetry();
 		Host.Run(2 * Host.FrameTime);
 		Assert.Equal("0", Label("Lbl_Bananas"));
 		Assert.True(Monkey.CurrentHeight < 1);
+		Assert.Equal(1f, Time.timeScale);
+		Host.Press(KeyCode.P);
 		Find<UIController>().OnGotoMainMenu();
 		Host.Run(2 * Host.FrameTime);
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(eaten.ToString(), Label("Lbl_Bananas"));
 		Assert.Equal("1", Label("Lbl_CloudLevels"));
 	}

@@ -29,6 +29,15 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void ASceneWithTwoCopiesOfASingletonKeepsTheFirst() {
+		Host.RegisterLevel(2, () => { Levels.Climb(); Object.Instantiate(GameObject.Find("Stalk")); });
+		Play(2);
+		Host.Run(1);
+		Assert.Single(FindAll<StalkController>());
+		Assert.Same(Find<StalkController>(), StalkController.Instance);
+	}
+
+	[Fact]
 	public void MonkeyGrowsOneLeafForABigBunchAndIgnoresHitsWhileFalling() {
 		Climb();
 		Monkey.BananasInBunch = 3 * Monkey.BananasBeforeLeaf;
