@@ -6,10 +6,10 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour {
     public static T Instance {
         get {
             // Searched lazily on first access and again while it stays null.
-            if (SingletonMonoBehaviour<T>.instance == null) {
+            if (instance == null) {
                 FindInstance();
             }
-            return SingletonMonoBehaviour<T>.instance;
+            return instance;
         }
     }
 
@@ -24,7 +24,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour {
             // Extra copies remove themselves; the first copy stays.
             Destroy(this.gameObject);
         } else {
-            SingletonMonoBehaviour<T>.instance = objects[0];
+            instance = objects[0];
         }
     }
 
@@ -37,7 +37,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour {
         if (instances == null || instances.Length != 1) {
             Debug.LogError("Each scene requires exactly one " + typeof(T).Name + " object");
         } else {
-            SingletonMonoBehaviour<T>.instance = instances[0];
+            instance = instances[0];
         }
     }
 }

@@ -84,13 +84,13 @@ public class UIController : SingletonMonoBehaviour<UIController>
 			// reads P to unpause.
 			Time.timeScale = 0;
 			// Music is halved rather than stopped while paused.
-			SingletonMonoBehaviour<MusicController>.Instance.audio.volume = 0.5f;
+			MusicController.Instance.audio.volume = 0.5f;
 			NGUITools.SetActive(PauseRoot, true);
 		}
 		else
 		{
 			Time.timeScale = 1;
-			SingletonMonoBehaviour<MusicController>.Instance.audio.volume = 1;
+			MusicController.Instance.audio.volume = 1;
 			NGUITools.SetActive(PauseRoot, false);			
 		}
 		paused = pause;

@@ -8,7 +8,7 @@ public class ZoomOutWithSpeed : MonoBehaviour
 	
 	void Start ()
 	{
-		monkeyController = SingletonMonoBehaviour<MonkeyController>.Instance;
+		monkeyController = MonkeyController.Instance;
 	}
 	
 	void LateUpdate ()
