@@ -144,17 +144,17 @@ public class MonkeyController : SingletonMonoBehaviour<MonkeyController> {
 		// tells us this run set it.
 		if (bestScore != null && this.bananasCollected >= bestScore.Bananas) {
 			Debug.Log ("New Best Score");
-			GA.API.Design.NewEvent("GameOver_NewBestScore", (float)bananasCollected);
+			GA.API.Design.NewEvent("GameOver_NewBestScore", bananasCollected);
 		}
 		
 	}
 	
 	private void LogGAGameEndEvent()
 	{
-		GA.API.Design.NewEvent("GameOver_CloudLevel", (float)CloudController.Instance.CloudLevel);
-		GA.API.Design.NewEvent("GameOver_BananasCollected", (float)bananasCollected);
+		GA.API.Design.NewEvent("GameOver_CloudLevel", CloudController.Instance.CloudLevel);
+		GA.API.Design.NewEvent("GameOver_BananasCollected", bananasCollected);
 		GA.API.Design.NewEvent("GameOver_TimePlayed", Time.timeSinceLevelLoad);
-		GA.API.Design.NewEvent("GameOver_LeavesCollected", (float)leavesCollected);
+		GA.API.Design.NewEvent("GameOver_LeavesCollected", leavesCollected);
 	}
 	
 	void ShowEndScreen() {

@@ -32,12 +32,9 @@ public class StuffController : SingletonMonoBehaviour<StuffController>
 	
 	void Update ()
 	{
-		float clampedHeight = monkeyController.CurrentHeight;
-	
 		// The curve gives seconds between spawns; with HeightDivisor 10, height 50 samples it at
 		// 5.
-		currentRate = StuffRateByHeight.Evaluate
-		(clampedHeight / HeightDivisor);
+		currentRate = StuffRateByHeight.Evaluate(monkeyController.CurrentHeight / HeightDivisor);
 		
 		// Nothing spawns while falling. With rate 2 and Variation 0.2 the wait lies between 1.6
 		// and 2.4 seconds.

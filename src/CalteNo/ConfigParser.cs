@@ -33,16 +33,13 @@ namespace CalteNo
 		
         public static LocalConfig ParseLocalConfig(TextAsset localConfigText)
         {
-			
-			LocalConfig localConfig;
-			
 			// Deserialize text to a stream
 			XElement rootElmt = GetRootElement(localConfigText.text);
 		
 			// Both elements are required; a missing one makes Element return null and reading
 			// Value throws.
-			string appName = rootElmt.Element("applicationName").Value.ToString();
-			string remoteConfigUrl = rootElmt.Element("remoteConfigUrl").Value.ToString();
+			string appName = rootElmt.Element("applicationName").Value;
+			string remoteConfigUrl = rootElmt.Element("remoteConfigUrl").Value;
 			
 			// The placeholder name only logs an error; parsing carries on.
 			if(appName == defaultAppName)
@@ -50,9 +47,7 @@ namespace CalteNo
 				Debug.LogError("Please define an app name. Look in /Assets/Config/LocalConfig.xml");
 			}
 			
-			localConfig = new LocalConfig(appName, remoteConfigUrl);
-			
-			return localConfig;
+			return new LocalConfig(appName, remoteConfigUrl);
 		}
 
 		public static RemoteConfig ParseRemoteConfig(LocalConfig localConfig, TextAsset remoteConfigTextAsset)
@@ -62,8 +57,6 @@ namespace CalteNo
 
 		public static RemoteConfig ParseRemoteConfig(LocalConfig localConfig, string remoteConfigText)
 		{
-			RemoteConfig remoteConfig;
-			
 			// Deserialize text to a stream
 			XElement rootElmt = GetRootElement(remoteConfigText);
 
@@ -100,9 +93,7 @@ namespace CalteNo
 				mediaElements.Add(me);
 			}
 			
-			remoteConfig = new RemoteConfig(mediaElements);
-			
-			return remoteConfig;
+			return new RemoteConfig(mediaElements);
 		
 		}
 		
