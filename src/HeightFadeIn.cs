@@ -16,9 +16,9 @@ public class HeightFadeIn : MonoBehaviour {
 		
 		// Looks up the children every frame, so sprites added later also fade.
 		foreach (SpriteRenderer renderer in GetComponentsInChildren<SpriteRenderer>()) {
-			Color temp2 = renderer.color;
-			temp2.a = alpha;
-			renderer.color = temp2;
+			Color color = renderer.color;
+			color.a = alpha;
+			renderer.color = color;
 		}
 	}
 }

@@ -25,7 +25,7 @@ public class UIController : SingletonMonoBehaviour<UIController>
 	
 	void Start ()
 	{
-		int muteInt = PlayerPrefs.GetInt("SoundMute", 0);
+		int muteInt = PlayerPrefs.GetInt(MainMenuController.SoundMutePrefsKey, 0);
 		// A stored SoundMute of 1 silences all audio; any other value plays at full volume.
 		AudioListener.volume = muteInt==1 ? 0 : 1; 
 		NGUITools.SetActive(Panel_EndScreen.gameObject,false);
